@@ -1,4 +1,9 @@
+using System;
+using System.Collections;
 using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
 using BurnInTool;
 using BurnInTool.ENUM;
 using Xunit;
@@ -21,10 +26,19 @@ namespace Tests
         }
 
         [Fact]
-        public void GetIconPath_PointsIntoGuiDll()
+        public void GetIconPath_NamesAnImageInGuiDll()
         {
-            Assert.Equal("pack://application:,,,/GUI;component/RESOURCE/Image/ico_warning.png",
-                Singleton.Tools.GetIconPath(IconType.ICON_WARING));
+            Assembly oGui = Assembly.LoadFrom(WorkingFolder.Built("GUI.dll"));
+            using (ResourceReader oReader = new ResourceReader(oGui.GetManifestResourceStream("GUI.g.resources")))
+            {
+                string[] oNames = oReader.Cast<DictionaryEntry>().Select(e => (string)e.Key).ToArray();
+                foreach (IconType eIcon in Enum.GetValues(typeof(IconType)))
+                {
+                    string strPath = Singleton.Tools.GetIconPath(eIcon);
+                    Assert.StartsWith("pack://application:,,,/GUI;component/", strPath);
+                    Assert.Contains(strPath.Substring(strPath.IndexOf("component/") + 10).ToLowerInvariant(), oNames);
+                }
+            }
         }
 
         [Fact]
