@@ -28,6 +28,8 @@ namespace Tests
         [Fact]
         public void GetIconPath_NamesAnImageInGuiDll()
         {
+            Assert.Equal("pack://application:,,,/GUI;component/RESOURCE/Image/ico_warning.png",
+                Singleton.Tools.GetIconPath(IconType.ICON_WARING));
             Assembly oGui = Assembly.LoadFrom(WorkingFolder.Built("GUI.dll"));
             using (ResourceReader oReader = new ResourceReader(oGui.GetManifestResourceStream("GUI.g.resources")))
             {

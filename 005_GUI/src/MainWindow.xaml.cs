@@ -123,11 +123,6 @@ namespace GUI
         // 每個網址取目前文化的連結，沒有時取en-US
         private void ShowHelpLinks()
         {
-            if (oGuiInfo.UrlList == null)
-            {
-                return;
-            }
-
             foreach (WebUrl oWebUrl in oGuiInfo.UrlList)
             {
                 UrlInfo oUrlInfo = oWebUrl.ListInfo.Find(o => string.Equals(o.strCulture, oGuiInfo.strCulture, StringComparison.InvariantCultureIgnoreCase));
