@@ -30,12 +30,12 @@ namespace BurnInTool
         {
             // Set only by "-s1" as the first argument, and used only to exit quietly when the
             // versions already match.
-            bool bIsBurnSucces = false;
+            bool bIsBurnSuccess = false;
             arguments = Environment.GetCommandLineArgs();
 
             if (arguments.Length > 1 && arguments[1] == "-s1")
             {
-                bIsBurnSucces = true;
+                bIsBurnSuccess = true;
             }
 
             bool createdNew;
@@ -50,18 +50,16 @@ namespace BurnInTool
                 return;
             }
 
-            bool bIsColsed = false;
+            bool bIsClosed = false;
             bool bIsShutdown = false;
             int RetryTimes = 0;
             // Runs at most three rounds. Each round kills the first matching process, waits 2 s,
             // then checks up to three times 1 s apart, so startup can block for up to 15 s.
-            while (!bIsColsed)
+            while (!bIsClosed)
             {
                 System.Diagnostics.Process[] prcs =
                     System.Diagnostics.Process.GetProcessesByName("RECentral 4");
 
-                // The existing comment says this branch runs when a process with the same name is
-                // running.
                 if (prcs.Length > 0) //如果有同名的进程正在运行
                 {
                     prcs[0].Kill();
@@ -73,7 +71,7 @@ namespace BurnInTool
 
                         if (prcs.Length == 0)
                         {
-                            bIsColsed = true;
+                            bIsClosed = true;
                             bIsShutdown = true;
                             break;
                         }
@@ -87,7 +85,7 @@ namespace BurnInTool
                 {
                     // No matching process is running, so there is nothing to close and the update
                     // may go ahead.
-                    bIsColsed = true;
+                    bIsClosed = true;
                     bIsShutdown = true;
                 }
 
@@ -95,7 +93,7 @@ namespace BurnInTool
 
                 if (RetryTimes >= 3)
                 {
-                    bIsColsed = true;
+                    bIsClosed = true;
                 }
             }
 
@@ -117,7 +115,7 @@ namespace BurnInTool
                 // opens so the user can decide.
                 if (Singleton.strCurrentDeviceVersion == Singleton.strUpdateDeviceVersion)
                 {
-                    if (bIsBurnSucces)
+                    if (bIsBurnSuccess)
                     {
                         appMutex.Close();
                         Application.Current.Shutdown();
@@ -150,8 +148,7 @@ namespace BurnInTool
                     // Hooks the GUI's event requests. The matching handlers are removed in
                     // Application_Exit.
                     objGetMethod.OnGetDeviceVersionEvent += new GUIControll.OnGetDeviceVersionHandler(RequestToGetVersion);
-                    GUIControll.IGuiMethod objBurnMethod = Singleton.oGUIControll.GetBurnObj();
-                    objBurnMethod.OnBurnStartEvent += new GUIControll.OnBurnStartHandler(RequestToBurn);
+                    objGetMethod.OnBurnStartEvent += new GUIControll.OnBurnStartHandler(RequestToBurn);
 
                 }
             }
