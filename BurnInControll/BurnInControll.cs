@@ -33,7 +33,7 @@ namespace BurnInControll
             strUpdateVersion = oBurnInStruct.strUpdateVersion;
             ListBurnToolInfo = oBurnInStruct.UpdateList;
             dProgressValue = 0;
-            m_dDenominator = GetScalDenominator();
+            m_dDenominator = GetScaleDenominator();
             return true;
         }
        
@@ -156,11 +156,11 @@ namespace BurnInControll
             thProcessValueThread.Start();
         }
 
-        private double GetScalDenominator()
+        private double GetScaleDenominator()
         {
             if (oBurnInStruct.UpdateList == null || oBurnInStruct.UpdateList.Count == 0)
             {
-                return 1; //not calulate scal
+                return 1; //not calculate scale
             }
  
             double dDenominator = 0;
