@@ -42,7 +42,7 @@ namespace GUIControll
 
                 System.Xml.XmlNode ConfigNode = readDoc.SelectSingleNode("FWUPdate");
                 oGuiInfo.strUpdateVersion = GetConfigVersion(ConfigNode.SelectSingleNode("BurnInConfig"));
-                oGuiInfo.strGuiDllName = GetGioInfo(ConfigNode.SelectSingleNode("GuiInfo"));
+                oGuiInfo.strGuiDllName = GetGuiDllName(ConfigNode.SelectSingleNode("GuiInfo"));
                 oGuiInfo.AutoModeInfo = GetModeInfo(ConfigNode.SelectSingleNode("GuiInfo"));
                 oGuiInfo.UrlList =  GetUrlList(ConfigNode.SelectSingleNode("UrlInfo"));
             }
@@ -68,7 +68,7 @@ namespace GUIControll
             return strVersion;
         }
 
-        private string GetGioInfo(System.Xml.XmlNode ElementNode)
+        private string GetGuiDllName(System.Xml.XmlNode ElementNode)
         {
             string strDllName = "";
             System.Xml.XmlAttribute attr = ElementNode.Attributes["Name"];
