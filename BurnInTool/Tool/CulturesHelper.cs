@@ -19,14 +19,14 @@ namespace BurnInTool.Tool
     {
         List<CultureInfo> m_oCultureInfoList = new List<CultureInfo>();
 
-        public CulturesHelper(Application obj)
+        public CulturesHelper(Application oApplication)
         {
             var oSystemCultureInfo = CultureInfo.CurrentCulture.IetfLanguageTag;
             // This resets to en-US on every construction, so a matching dictionary below is the
             // only way another culture gets chosen.
             Properties.Settings.Default.DefaultCulture = new System.Globalization.CultureInfo("en-US");
 
-            List<ResourceDictionary> oResourceDictionaryList = obj.Resources.MergedDictionaries.ToList();
+            List<ResourceDictionary> oResourceDictionaryList = oApplication.Resources.MergedDictionaries.ToList();
 
             foreach(ResourceDictionary _ResourceDictionary in oResourceDictionaryList)
             {
@@ -68,7 +68,7 @@ namespace BurnInTool.Tool
                 }
             }
 
-            RemoveNonDefaultCulture(Properties.Settings.Default.DefaultCulture, obj);
+            RemoveNonDefaultCulture(Properties.Settings.Default.DefaultCulture, oApplication);
         }
 
         // 清除于多余得资源档

@@ -93,14 +93,14 @@ namespace BurnInTool.Tool
         }
 
         // 依照呼叫的圖片枚舉型態回傳該圖片在軟體內的位置
-        public string GetIconPath(IconType icnoType)
+        public string GetIconPath(IconType iconType)
         {
             // This default is returned for any value outside the switch cases, such as an integer
             // cast to IconType.
             string strUrlFullPath = "pack://application:,,,/GUI;component/RESOURCE/Image/ico_info.png";
             try
             {
-                switch (icnoType)
+                switch (iconType)
                 {
                     case IconType.ICON_INFO:
                         strUrlFullPath = "pack://application:,,,/GUI;component/RESOURCE/Image/ico_info.png";
